@@ -111,19 +111,20 @@ public static class Scenes
         GameObject hak = Prefab("HakNetsdenQ", 26f, 4.625f);
         Add<HakProcess>(hak, "bulletPrefab", bullets, "warningPrefab", warning, "objectSize", new Vector3(7.25f, 7.25f), "maxHitPoint", 1200);
 
-        // Coal's steady stream does 20 a second, so its 1200 HP last a minute of hits.
+        // Coal's stream does 30 a second: the boss's 1200 HP last about a minute of play, as it
+        // bounces at half HP.
         GameObject[] rugieKun = new GameObject[weapons.Length];
         foreach (Weapon weapon in new[] { Weapon.water, Weapon.wind, Weapon.sun, Weapon.oil, Weapon.coal })
         {
             bool stream = weapon == Weapon.coal || weapon == Weapon.oil;
             GameObject shot = Prefab("Shot" + weapon, 100f, 100f);
             Add<WeaponProcess>(shot, "objectSize", new Vector3(0.5f, 0.4f), "speed", 20f,
-                "atk", weapon == Weapon.coal ? 2 : stream ? 1 : 5, "cost", stream ? 1 : 5);
+                "atk", weapon == Weapon.coal ? 3 : stream ? 2 : 5, "cost", stream ? 1 : 5);
             rugieKun[(int) weapon] = Prefab("Rugie" + weapon, 3f, 2f);
-            Add<RugieProcess>(rugieKun[(int) weapon], "weaponPrefab", shot, "objectSize", new Vector3(1.5f, 2f), "maxHitPoint", 1000,
+            Add<RugieProcess>(rugieKun[(int) weapon], "weaponPrefab", shot, "objectSize", new Vector3(1.5f, 2f), "maxHitPoint", 2000,
                 "healTime", weapon == Weapon.sun ? 0.05f : weapon == Weapon.wind ? 0.1f : 0f,
                 "maxJumpSpeed", 16f, "subJumpSpeed", 40f, "maxJumpCnt", 4, "moveSpeed", 10f, "smashSpeed", 30f,
-                "maxInterval", stream ? 0.1f : 0.2f, "bulletBreak", stream ? 0.03f : 0f);
+                "maxInterval", stream ? 0.09f : 0.2f, "bulletBreak", stream ? 0.03f : 0f);
         }
 
         Add<MainGameProcess>(main, "rugieKun", rugieKun, "hakNetsdenQ", hak, "countDown", countDown,

@@ -29,7 +29,7 @@ public class MenuTests
     [Fact]
     public void MouseSelectsFiresAndCancels()
     {
-        Play.Boot("tap Space\nhover coal\nwait\nhover settings\nwait\n");
+        Play.Boot("tap Space\nhover water\nwait\nhover settings\nwait\n");
         Assert.Equal(Button.coal, GameManager.selectButton[(int) Menu.character]);
         Assert.Equal(Button.settings, GameManager.selectButton[(int) Menu.home]);
         Play.Run("hover extra\npress Mouse0\nwait\nhover\nwait\nrelease Mouse0\nwait\n");
@@ -96,6 +96,8 @@ public class MenuTests
         Assert.Equal("攻撃：J", Play.Text("keyToShot"));
         Play.Run("tap Escape\n");
         Assert.Equal(Menu.home, GameManager.nowMenu);
+        Play.Run("tap W\ntap Space\ntap Space\ntap Space\ntap Space\nwait 245\npress J\nwait\nrelease J\n");
+        Assert.Equal(1, Play.Count<WeaponProcess>());
     }
 
     [Fact]
