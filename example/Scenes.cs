@@ -19,6 +19,11 @@ public static class Scenes
 
     private static readonly string[] weapons = Enum.GetNames(typeof(Weapon));
 
+    /// <summary>
+    /// One colour per Weapon value; the extra pages take them in Explain's order, coal first.
+    /// </summary>
+    private static readonly Color[] colours = { new Color(0.5f, 0.5f, 0.5f), new Color(0.3f, 0.6f, 1f), new Color(0.5f, 1f, 0.6f), new Color(1f, 0.8f, 0.3f), new Color(0.6f, 0.4f, 0.8f), new Color(0.4f, 0.4f, 0.4f) };
+
     private static void BuildMenu()
     {
         Console.WriteLine("-- scene Menu");
@@ -50,7 +55,7 @@ public static class Scenes
 
         Add<ExtraProcess>(Make("ExtraProcess", 9f, 18f), "box", Drawn("extraBox", 9f, 18f),
             "title", Label("extraTitle", 9f, 24f, ""), "explainTxt", Label("extraTxt", 9f, 18f, ""),
-            "colores", new[] { new Color(0.4f, 0.4f, 0.4f), new Color(0.6f, 0.4f, 0.8f), new Color(1f, 0.8f, 0.3f), new Color(0.5f, 1f, 0.6f), new Color(0.3f, 0.6f, 1f) },
+            "colores", colours.Skip(1).Reverse().ToArray(),
             "titles", new[] { "石炭火力発電", "石油火力発電", "太陽光発電", "風力発電", "水力発電" });
 
         // Made after the buttons and options, it updates after them and shows their change at once.
@@ -73,7 +78,7 @@ public static class Scenes
         }
         UiText("RugieText", -600f, 480f, "100%").AddComponent<RugieText>();
         UiText("HakText", 600f, 480f, "100%").AddComponent<HakText>();
-        Add<GageProcess>(Panel("gage", 0f, 420f, new Color(1f, 0.3f, 0.3f), 0f, 60f), "loadMaxTime", 2f);
+        Add<GageProcess>(Panel("gage", -930f, 0f, new Color(1f, 0.3f, 0.3f), 0f, 60f), "loadMaxTime", 2f);
 
         // countDown[2] shows "3", [1] "2", [0] "1" and [3] the start word.
         GameObject[] countDown = { UiText("count1", -1500f, 0f, "1"), UiText("count2", -1500f, 0f, "2"), UiText("count3", -1500f, 0f, "3"), UiText("countStart", -1500f, 0f, "START!") };
@@ -155,7 +160,7 @@ public static class Scenes
         Add<ExplainProcess>(explain, "howToPlay", UiText("howToPlay", -400f, 100f, ""),
             "bulletCoal", UiText("bulletCoal", 300f, 200f, ""), "bulletOil", UiText("bulletOil", 300f, 100f, ""),
             "bulletWater", UiText("bulletWater", 300f, 0f, ""),
-            "colores", new[] { new Color(0.5f, 0.5f, 0.5f), new Color(0.3f, 0.6f, 1f), new Color(0.5f, 1f, 0.6f), new Color(1f, 0.8f, 0.3f), new Color(0.6f, 0.4f, 0.8f), new Color(0.4f, 0.4f, 0.4f) });
+            "colores", colours);
         return explain;
     }
 
