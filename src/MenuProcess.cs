@@ -144,8 +144,9 @@ public class MenuProcess : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts every menu's cursor on its default button. Settings, extra and toMainGame get none, so
-    /// they start without a button help text.
+    /// Puts the title scene's menu cursors on their default buttons. Settings, extra and toMainGame
+    /// get none, so they start without a button help text. The character cursor is left out so the
+    /// chosen weapon stays; GameManager starts it on coal.
     /// </summary>
     public void UIReset()
     {
