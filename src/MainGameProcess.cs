@@ -226,8 +226,8 @@ public class MainGameProcess : MonoBehaviour
 
         // These rates are recomputed every frame, including during the countdown and the menus.
         // The rate shown on the result screen is from the previous frame's update.
-        GameManager.RugieHitPointRate = (float) GameManager.RugieHitPoint / (float) GameManager.RugieMaxHitPoint;
-        GameManager.HakHitPointRate = (float) GameManager.HakHitPoint / (float) GameManager.HakMaxHitPoint;
+        GameManager.RugieHitPointRate = (float) GameManager.RugieHitPoint / GameManager.RugieMaxHitPoint;
+        GameManager.HakHitPointRate = (float) GameManager.HakHitPoint / GameManager.HakMaxHitPoint;
         // Score = 1,000,000 − 2000 per second of clear time − 10,000 per hit + 100,000 × the
         // player's battery rate, never below 0. For example, 60 s, 3 hits and a rate of 0.2 give
         // 1,000,000 − 120,000 − 30,000 + 20,000 = 870,000.

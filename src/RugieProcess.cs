@@ -134,7 +134,7 @@ public class RugieProcess : MonoBehaviour
             interval = maxInterval;
             // Spawn offset right of centre, with a random angle in plus or minus bulletBreak
             // radians.
-            Instantiate<GameObject>(weaponPrefab).GetComponent<WeaponProcess>().weapon = new WeaponProperty(pos + new Vector3(0.7f, -0.05f), bulletBreak * Random.Range(-1f, 1f));
+            Instantiate(weaponPrefab).GetComponent<WeaponProcess>().weapon = new WeaponProperty(pos + new Vector3(0.7f, -0.05f), bulletBreak * Random.Range(-1f, 1f));
           }
           break;
         
@@ -143,7 +143,7 @@ public class RugieProcess : MonoBehaviour
           if (Input.GetKey(GameManager.shotKey) && GameManager.RugieHitPoint > 0 && interval == 0f && !GameManager.gameClear)
           {
             interval = maxInterval;
-            Instantiate<GameObject>(weaponPrefab).GetComponent<WeaponProcess>().weapon = new WeaponProperty(pos + new Vector3(0.7f, -0.05f), bulletBreak * Random.Range(-1f, 1f));
+            Instantiate(weaponPrefab).GetComponent<WeaponProcess>().weapon = new WeaponProperty(pos + new Vector3(0.7f, -0.05f), bulletBreak * Random.Range(-1f, 1f));
           }
           break;
         
