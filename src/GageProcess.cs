@@ -8,18 +8,18 @@ public class GageProcess : MonoBehaviour {
 
     [SerializeField] private float loadMaxTime;
     private Image img;
-    private bool load;
+    private bool loaded;
     private float loadTime;
 
     private void Start() {
         img = GetComponent<Image>();
-        load = false;
+        loaded = false;
         loadTime = 0;
     }
 
     private void Update() {
         if (GameManager.gameStart && !GameManager.gamePause) {
-            if (load) {
+            if (loaded) {
                 img.rectTransform.sizeDelta = new Vector2(1860f * GameManager.HakHitPointRate, 60f);
                 // Keeps the left edge fixed: width 1860*rate centred at 930*(rate-1); at rate 0.5
                 // it is 930 wide at -465.
@@ -31,7 +31,7 @@ public class GageProcess : MonoBehaviour {
                 img.rectTransform.localPosition = new Vector3(930f * (loadTime / loadMaxTime - 1f), 0, 0);
                 // Filling stops once it passes the current HP rate, then switches to showing HP.
                 if (loadTime / loadMaxTime > GameManager.HakHitPointRate) {
-                    load = true;
+                    loaded = true;
                 }
             }
         }
