@@ -106,8 +106,8 @@ public class HakProcess : MonoBehaviour {
         for (int i = 0; i < 3; i++) {
             float offset = Random.value;
             for (int j = 0; j < 32; j++) {
-                // Range(4,8) gives 4 to 7, and %6 maps it to 4, 5, 0 or 1: kind 4 at half odds,
-                // the others at a quarter.
+                // Range(4,8) gives 4 to 7, and %6 maps it to oil, coal, none or water, a quarter
+                // each.
                 Weapon type = (Weapon)(Random.Range(4, 8) % 6);
                 GameObject newBullet = Instantiate(bulletPrefab[(int)type]);
                 // Three rings of 32 bullets, PI/16 apart, each ring 0.6 s after the last.
@@ -137,7 +137,7 @@ public class HakProcess : MonoBehaviour {
 
         for (int i = 0; i < 4; i++) {
             GameObject newWarning = Instantiate(warningPrefab);
-            // Each warning leads its 16-bullet burst by 0.5 s; the corners fire 0.5 s apart.
+            // Each warning leads its 16-bullet burst by 0.5 s; the four points fire 0.5 s apart.
             newWarning.GetComponent<WarningProcess>().warning = new WarningProperty(generatePos[i], i * 0.5f, i * 0.5f + 0.5f);
             for (int j = 0; j < 16; j++) {
                 Weapon type = (Weapon)(Random.Range(4, 8) % 6);

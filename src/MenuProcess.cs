@@ -164,8 +164,8 @@ public class MenuProcess : MonoBehaviour
         GameManager.selectExplain = Explain.coal;
         GameManager.acceptKey = false;
         GameManager.inputedKey = false;
-        // This flag tells the game scene to slide its explanation panel away. It is false only if
-        // something outside these files clears it.
+        // This flag tells the game scene to slide its explanation panel away. A retry clears it, so
+        // the panel is then hidden at once.
         GameManager.fromMainMenu = true;
     }
 
